@@ -217,7 +217,7 @@ namespace PEX2.Classes
         {
             s.archiveDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             s.remememberLastWindowPosition = false;
-            s.protocol = protocolType.PEX;
+            s.protocol = protocolType.Pex;
             s.addressType = addressType.ApolloArt;
 
             // find comport 

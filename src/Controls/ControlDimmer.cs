@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using PEX2.Interfaces;
 using PEX2.Classes;
 using PEX2.Classes.Units;
 

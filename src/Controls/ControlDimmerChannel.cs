@@ -286,7 +286,7 @@ namespace PEX2.Controls
             this.channel.OnlineModeActivated = false;
             cbOnline.CheckedChanged += new System.EventHandler(this.cbOnline_CheckedChanged);
 
-            if (Settings.GetSettings().addressType == Int_Address_Type.Apollo_Addressing) this.setAddressingApollo();
+            if (Settings.GetSettings().addressType == addressType.ApolloArt) this.setAddressingApollo();
             else this.setAddressingCue();
 
             // The address assignment in setAddressingCue or setAddressingApollo raises

@@ -422,7 +422,7 @@ namespace PEX2.Controls
                 gridPEFChannels.Rows.Add();
                 DataGridViewRow row = gridPEFChannels.Rows[i];
                 row.Cells["gridColEnabled"].Value = ch.enabled;
-                if (settings.addressType == PEX2.Classes.addressType.Dmx)
+                if (settings.addressType == PEX2.Classes.addressType.ApolloArt)
                 {
                     row.Cells["gridColAddress"].Value = ch.Address;
                 }
@@ -591,7 +591,7 @@ namespace PEX2.Controls
                     if ((bool)value)
                     {
                         gridPEFChannels.Rows[e.RowIndex].Cells["gridColLabel"].ReadOnly = false;
-                        if (settings.addressType == Classes.addressType.Dmx)
+                        if (settings.addressType == Classes.addressType.ApolloArt)
                         {
                             gridPEFChannels.Rows[e.RowIndex].Cells["gridColAddress"].ReadOnly = false;
                             //	enable editing of address only in DMX, CUE can cause no end of trouble
@@ -600,7 +600,7 @@ namespace PEX2.Controls
                     else
                     {
                         gridPEFChannels.Rows[e.RowIndex].Cells["gridColLabel"].ReadOnly = true; ;
-                        if (settings.addressType == Classes.addressType.Dmx)
+                        if (settings.addressType == Classes.addressType.ApolloArt)
                         {
                             gridPEFChannels.Rows[e.RowIndex].Cells["gridColAddress"].ReadOnly = true;
                         }

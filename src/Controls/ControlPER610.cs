@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using PEX2.Visual;
 using PEX2.Classes;
 
 namespace PEX2.Controls
@@ -140,7 +139,7 @@ namespace PEX2.Controls
             topDefault.setAddressing(settings.addressType, unitPer610.getDeviceAddress(), 15);
             // Sequential addressing lets each channel's address be edited. Cue addressing derives
             // addresses from the device address, so the column is read-only and greyed.
-            if (settings.addressType == addressType.Sequential)
+            if (settings.addressType == addressType.ApolloArt)
             {
                 gridColAddress.ReadOnly = false;
                 gridColAddress.DefaultCellStyle = normal;
@@ -209,7 +208,7 @@ namespace PEX2.Controls
                 grid.Rows[i].Cells["gridColChannel"].Value = (channel.ChannelNum + 1);
                 grid.Rows[i].Cells["gridColTime"].Value = Classes.Units.UnitPER610.timeSpanToString(channel.time);
 
-                if (settings.addressType == addressType.Sequential)
+                if (settings.addressType == addressType.ApolloArt)
                 {
                     grid.Rows[i].Cells["gridColAddress"].Value = channel.Address;
                 }
@@ -249,23 +248,23 @@ namespace PEX2.Controls
             grid.Rows.Clear();
             gridColFunction.Items.Clear();
 
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionNoAction, (int)Classes.Units.PERChannelFunction.noAction));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionCoded, (int)Classes.Units.PERChannelFunction.coded));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionRelay, (int)Classes.Units.PERChannelFunction.relay));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionSystemOn, (int)Classes.Units.PERChannelFunction.systemOn));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionRun, (int)Classes.Units.PERChannelFunction.run));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionDirection, (int)Classes.Units.PERChannelFunction.direction));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionDelayedOff, (int)Classes.Units.PERChannelFunction.delayedOff));
-            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionDelayedOn, (int)Classes.Units.PERChannelFunction.delayedOn));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionNoAction, (int)Classes.Units.PERChannelFunction.NoAction));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionCoded, (int)Classes.Units.PERChannelFunction.Coded));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionRelay, (int)Classes.Units.PERChannelFunction.Relay));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionSystemOn, (int)Classes.Units.PERChannelFunction.SystemOn));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionRun, (int)Classes.Units.PERChannelFunction.Run));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionDirection, (int)Classes.Units.PERChannelFunction.Direction));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionDelayedOff, (int)Classes.Units.PERChannelFunction.DelayedOff));
+            gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionDelayedOn, (int)Classes.Units.PERChannelFunction.DelayedOn));
 
             // runDC and puls are offered only when the unit supports them.
             if (unit.hasFunctionRunDC())
             {
-                gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionRunDC, (int)Classes.Units.PERChannelFunction.runDC));
+                gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionRunDC, (int)Classes.Units.PERChannelFunction.RunDc));
             }
             if (unit.hasFunctionPulse())
             {
-                gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionPuls, (int)Classes.Units.PERChannelFunction.puls));
+                gridColFunction.Items.Add(new KeyValuePair<string, int>(Resources.Default.functionPuls, (int)Classes.Units.PERChannelFunction.Pulse));
             }
             // The cell shows the localised Key text but stores the int Value, so function cells
             // hold the int of PERChannelFunction.
@@ -566,12 +565,12 @@ namespace PEX2.Controls
         /// </summary>
         private static Boolean conditionTimeField(int val)
         {
-            return val == (int)Classes.Units.PERChannelFunction.direction ||
-                val == (int)Classes.Units.PERChannelFunction.run ||
-                val == (int)Classes.Units.PERChannelFunction.delayedOff ||
-                val == (int)Classes.Units.PERChannelFunction.delayedOn ||
-                val == (int)Classes.Units.PERChannelFunction.runDC ||
-                val == (int)Classes.Units.PERChannelFunction.puls;
+            return val == (int)Classes.Units.PERChannelFunction.Direction ||
+                val == (int)Classes.Units.PERChannelFunction.Run ||
+                val == (int)Classes.Units.PERChannelFunction.DelayedOff ||
+                val == (int)Classes.Units.PERChannelFunction.DelayedOn ||
+                val == (int)Classes.Units.PERChannelFunction.RunDc ||
+                val == (int)Classes.Units.PERChannelFunction.Pulse;
         }
 
         /// <summary>
@@ -579,9 +578,9 @@ namespace PEX2.Controls
         /// </summary>
         private static Boolean conditionPairwithField(int val)
         {
-            return val == (int)Classes.Units.PERChannelFunction.direction ||
-                val == (int)Classes.Units.PERChannelFunction.run ||
-                val == (int)Classes.Units.PERChannelFunction.runDC;
+            return val == (int)Classes.Units.PERChannelFunction.Direction ||
+                val == (int)Classes.Units.PERChannelFunction.Run ||
+                val == (int)Classes.Units.PERChannelFunction.RunDc;
         }
 
         /// <summary>
@@ -614,9 +613,9 @@ namespace PEX2.Controls
                                 // runDC with runDC. Example: rows 1 run, 2 run, 3 direction give
                                 // row 1 → 3 and row 3 → 1, while row 2 stays unpaired because row
                                 // 3 is already taken.
-                                if (((func == (int)Classes.Units.PERChannelFunction.direction) && pairFunc == (int)Classes.Units.PERChannelFunction.run) ||
-                                    ((func == (int)Classes.Units.PERChannelFunction.run) && pairFunc == (int)Classes.Units.PERChannelFunction.direction) ||
-                                    ((func == (int)Classes.Units.PERChannelFunction.runDC) && pairFunc == (int)Classes.Units.PERChannelFunction.runDC))
+                                if (((func == (int)Classes.Units.PERChannelFunction.Direction) && pairFunc == (int)Classes.Units.PERChannelFunction.Run) ||
+                                    ((func == (int)Classes.Units.PERChannelFunction.Run) && pairFunc == (int)Classes.Units.PERChannelFunction.Direction) ||
+                                    ((func == (int)Classes.Units.PERChannelFunction.RunDc) && pairFunc == (int)Classes.Units.PERChannelFunction.RunDc))
                                 {
                                     int aux;
                                     int aux2;
@@ -678,13 +677,13 @@ namespace PEX2.Controls
                         {
                             // The error names the expected partner function: run needs direction,
                             // direction needs run, runDC needs another runDC.
-                            if (func == (int)Classes.Units.PERChannelFunction.runDC)
+                            if (func == (int)Classes.Units.PERChannelFunction.RunDc)
                                 grid.Rows[i].Cells["gridColChannel"].ErrorText =
                                     string.Format(Resources.Default.ValuePairWithInvalidOrMissing, Resources.Default.functionRunDC);
-                            else if (func == (int)Classes.Units.PERChannelFunction.run)
+                            else if (func == (int)Classes.Units.PERChannelFunction.Run)
                                 grid.Rows[i].Cells["gridColChannel"].ErrorText =
                                     string.Format(Resources.Default.ValuePairWithInvalidOrMissing, Resources.Default.functionDirection);
-                            else if (func == (int)Classes.Units.PERChannelFunction.direction)
+                            else if (func == (int)Classes.Units.PERChannelFunction.Direction)
                                 grid.Rows[i].Cells["gridColChannel"].ErrorText =
                                     string.Format(Resources.Default.ValuePairWithInvalidOrMissing, Resources.Default.functionRun);
                         }

@@ -1,4 +1,3 @@
-using PEX2.Classes.Xml;
 using PEX2.Resources;
 using System;
 using System.Linq;
