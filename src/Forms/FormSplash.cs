@@ -28,12 +28,14 @@ namespace PEX2.Forms
         }
 
         /// <summary>
-        /// The main thread is busy loading, so the splash repaints itself here.
+        /// The main thread is busy loading, so the splash repaints itself here. A negative percent
+        /// keeps the bar where it is.
         /// </summary>
         public void setProgress(string text, int percent)
         {
             this.lblText.Text = text;
-            this.progressBar.Value = percent;
+            if (percent >= 0)
+                this.progressBar.Value = percent;
             this.Refresh();
         }
 
