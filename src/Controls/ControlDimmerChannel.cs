@@ -335,6 +335,8 @@ namespace PEX2.Controls
 
         private void prepareFunctionsCombo()
         {
+            // A bound combo's items cannot be changed, so a channel loaded again is unbound first.
+            this.cmbFunction.DataSource = null;
             this.cmbFunction.Items.Clear();
             // The integer codes are cast straight to DimmerChannelFunction by the Function getter.
             this.cmbFunction.Items.Add(new KeyValuePair<string, int>(PEX2.Resources.Default.functionNoAction, 0));
@@ -348,7 +350,9 @@ namespace PEX2.Controls
             if (this.unit.hasFunctionFluorescent()) this.cmbFunction.Items.Add(new KeyValuePair<string, int>(PEX2.Resources.Default.functionFluorescent, 6));
             if (this.unit.hasFunctionOneButton()) this.cmbFunction.Items.Add(new KeyValuePair<string, int>(PEX2.Resources.Default.functionOneButton, 5));
 
-            this.cmbFunction.DataSource = this.cmbFunction.Items;
+            // Bound to a copy of the items: binding a combo to its own Items collection empties it
+            // first (Mono), leaving nothing to select.
+            this.cmbFunction.DataSource = new System.Collections.ArrayList(this.cmbFunction.Items);
             this.cmbFunction.DisplayMember = "Key";
             // ValueMember lets Function's setter select an item by its integer code through
             // SelectedValue.

@@ -256,7 +256,7 @@ namespace PEX2.Controls
         }
 
         public ControlPEF150(Classes.StatusBarLine statusBar)
-            : base()
+            : base(statusBar)
         {
             InitializeComponent();
             gridPEFChannels.RowHeadersWidth = 20;
@@ -416,6 +416,9 @@ namespace PEX2.Controls
                 panelPEDChannels.Controls.Add(pedChannel);
             }
             gridPEFChannels.Rows.Clear();
+            // Cue addresses are numbered as deviceAddress_Validated numbers them.
+            int occupied = NumPedChannels, cueIndex = 0;
+            foreach (UnitPEF150Channel c in channelsPEF) if (c.enabled) occupied++;
             for (int i = 0; i < channelsPEF.Length; i++)
             {
                 UnitPEF150Channel ch = channelsPEF[i];
@@ -428,9 +431,10 @@ namespace PEX2.Controls
                 }
                 else
                 {
-                    // In Cue mode the grid shows the computed address. The cell is coloured when
-                    // it differs from the address stored on the channel.
-                    int cue = Classes.UnitAbstract.addressCue(unitPef150.getDeviceAddress(), i, maxDeviceAddress(false));
+                    // In Cue mode the grid shows the computed address: enabled rows in turn from
+                    // device address times occupied channels, disabled rows keep theirs. The cell
+                    // is coloured when it differs from the address stored on the channel.
+                    int cue = ch.enabled ? Classes.UnitAbstract.addressCue(unitPef150.getDeviceAddress(), cueIndex++, occupied) : ch.Address;
                     row.Cells["gridColAddress"].Value = cue;
                     if (cue == ch.Address)
                     {

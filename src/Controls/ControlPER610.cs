@@ -38,6 +38,7 @@ namespace PEX2.Controls
             gridColFunction.HeaderText = Resources.Default.function;
             gridColState.HeaderText = Resources.Default.enabled;
             gridColAddress.HeaderText = Resources.Default.address;
+            gridColState.ReadOnly = true;
             gridColTime.HeaderText = Resources.Default.time;
 
             AddGridListener();
@@ -53,8 +54,26 @@ namespace PEX2.Controls
             fieldInvisible.BackColor = System.Drawing.SystemColors.Control;
 
             grid.DataError += new DataGridViewDataErrorEventHandler(grid_DataError);
+            grid.CellFormatting += new DataGridViewCellFormattingEventHandler(grid_CellFormatting);
         }
 
+        /// <summary>
+        /// Shows a function cell's code by its name. Mono's combo cells ignore DisplayMember and
+        /// ValueMember, so the cell would show the bare code.
+        /// </summary>
+        private void grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.ColumnIndex != gridColFunction.Index || !(e.Value is int)) return;
+            foreach (KeyValuePair<string, int> item in gridColFunction.Items)
+            {
+                if (item.Value == (int)e.Value)
+                {
+                    e.Value = item.Key;
+                    e.FormattingApplied = true;
+                    return;
+                }
+            }
+        }
 
         /// <summary>
         /// add listener to grid
@@ -78,6 +97,18 @@ namespace PEX2.Controls
 
         private void grid_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
+            // Mono's combo cells ignore ValueMember: committing a choice parses the chosen item's
+            // text as the cell's int and fails. The chosen item's code is taken instead.
+            ComboBox editor = grid.EditingControl as ComboBox;
+            if (e.ColumnIndex == grid.Columns.IndexOf(gridColFunction) && (e.Context & DataGridViewDataErrorContexts.Commit) != 0
+                && editor != null && editor.SelectedItem is KeyValuePair<string, int>)
+            {
+                int code = ((KeyValuePair<string, int>)editor.SelectedItem).Value;
+                e.Cancel = true;
+                grid.CancelEdit();
+                grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = code;
+                return;
+            }
             if (e.ColumnIndex == grid.Columns.IndexOf(gridColFunction))
             {
                 // A function value not in the combo items, such as runDC or puls on a unit that
@@ -124,9 +155,9 @@ namespace PEX2.Controls
         public override void reloadUnit()
         {
             System.Console.WriteLine("Reloading unit");
-            // The bank handler is detached while topDefault loads values so loading does not
-            // trigger it. It is reattached at the end.
-            topDefault.updwnBank.ValueChanged -= new EventHandler(deviceAddress_Validated);
+            // The device address handler is detached while topDefault loads values so loading does
+            // not trigger it. It is reattached at the end.
+            topDefault.updwnDeviceAddress.ValueChanged -= new EventHandler(deviceAddress_Validated);
 
             topDefault.loadUnit(unit);
             topDefault.setConnected(unitPer610.Connected);
@@ -174,7 +205,7 @@ namespace PEX2.Controls
             gridColChannel.ReadOnly = true;
             gridColChannel.DefaultCellStyle = disabledStyle;
 
-            topDefault.updwnBank.ValueChanged += new EventHandler(deviceAddress_Validated);
+            topDefault.updwnDeviceAddress.ValueChanged += new EventHandler(deviceAddress_Validated);
         }
 
         /// <summary>
@@ -333,18 +364,28 @@ namespace PEX2.Controls
             int channelnumber = 0;
             foreach (Classes.Units.UnitPER610Channel channel in unitPer610.ChannelsPer610)
             {
-                channel.time = unitPer610.stringToTimespan(grid.Rows[channelnumber].Cells["gridColTime"].Value.ToString());
-                channel.Address = Int32.Parse(grid.Rows[channelnumber].Cells["gridColAddress"].Value.ToString());
+                // A value its cell marks as wrong (not a time, not a number, a function the unit
+                // lacks) is not taken; the channel keeps what it had.
+                int number;
+                try
+                {
+                    channel.time = unitPer610.stringToTimespan(grid.Rows[channelnumber].Cells["gridColTime"].Value.ToString());
+                }
+                catch (FormatException) { }
+                if (Int32.TryParse(grid.Rows[channelnumber].Cells["gridColAddress"].Value.ToString(), out number))
+                    channel.Address = number;
                 // An empty label cell is stored as an empty string.
                 channel.Name = (grid.Rows[channelnumber].Cells["gridColLabel"].Value == null) ? string.Empty : grid.Rows[channelnumber].Cells["gridColLabel"].Value.ToString();
 
-                channel.channelFunction = (Classes.Units.PERChannelFunction)Int32.Parse(grid.Rows[channelnumber].Cells["gridColFunction"].Value.ToString());
+                if (grid.Rows[channelnumber].Cells["gridColFunction"].Value != null)
+                    channel.channelFunction = (Classes.Units.PERChannelFunction)Int32.Parse(grid.Rows[channelnumber].Cells["gridColFunction"].Value.ToString());
 
                 // An empty pair cell, as in hidden pair fields, leaves the channel's previous pair
                 // unchanged.
-                if (!string.IsNullOrEmpty(grid.Rows[channelnumber].Cells["gridColPairWith"].Value.ToString()))
+                if (!string.IsNullOrEmpty(grid.Rows[channelnumber].Cells["gridColPairWith"].Value.ToString())
+                    && Int32.TryParse(grid.Rows[channelnumber].Cells["gridColPairWith"].Value.ToString(), out number))
                 {
-                    channel.channelPair = Int32.Parse(grid.Rows[channelnumber].Cells["gridColPairWith"].Value.ToString());
+                    channel.channelPair = number;
                 }
 
                 channelnumber++;
@@ -382,9 +423,10 @@ namespace PEX2.Controls
             { return; }
             // Read-only cells are ignored, except in the address column. In cue mode that column
             // is read-only, but deviceAddress_Validated rewrites it and the result must still be
-            // compared and coloured.
+            // compared and coloured. The state column is read-only so that a click only toggles
+            // the output (an edited state cell would be committed, and toggled again, on leaving).
             if (grid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly &&
-                grid.Columns[e.ColumnIndex] != grid.Columns["gridColAddress"])
+                grid.Columns[e.ColumnIndex] != grid.Columns["gridColAddress"] && grid.Columns[e.ColumnIndex] != gridColState)
             {
                 return;
             }
