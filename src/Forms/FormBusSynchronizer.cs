@@ -56,9 +56,9 @@ namespace PEX2.Forms
         {
             if (!UseGuiSynchronization)
             {
+                resultSet = getAllUnits();
                 Close();
                 DialogResult = DialogResult.OK;
-                Dispose();
             }
             
         }
@@ -247,9 +247,9 @@ namespace PEX2.Forms
         void gridUnits_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.RowIndex >= this.gridUnits.RowCount || e.ColumnIndex < 0 || e.ColumnIndex >= this.gridUnits.ColumnCount) return;//probably header cell
-            if (gridUnits.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly) return;
             DataGridViewCell c = gridUnits.Rows[e.RowIndex].Cells[e.ColumnIndex];
-            // Only check box cells hold bool values, so text cells are ignored here.
+            // Only check box cells hold bool values, so text cells are ignored here. The check box
+            // columns are read-only, so the grid never toggles a box itself after this handler.
             if (c.ValueType != typeof(bool)) return;
             // Commits the pending check box edit first, so the values set below are not
             // overwritten by it.
@@ -638,6 +638,7 @@ namespace PEX2.Forms
             this.gridColKeepProject.Frozen = true;
             resources.ApplyResources(this.gridColKeepProject, "gridColKeepProject");
             this.gridColKeepProject.Name = "gridColKeepProject";
+            this.gridColKeepProject.ReadOnly = true;
             this.gridColKeepProject.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             // 
             // gridColOverwriteFromBus
@@ -646,6 +647,7 @@ namespace PEX2.Forms
             this.gridColOverwriteFromBus.Frozen = true;
             resources.ApplyResources(this.gridColOverwriteFromBus, "gridColOverwriteFromBus");
             this.gridColOverwriteFromBus.Name = "gridColOverwriteFromBus";
+            this.gridColOverwriteFromBus.ReadOnly = true;
             this.gridColOverwriteFromBus.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             // 
             // gridColExportToBus
@@ -654,6 +656,7 @@ namespace PEX2.Forms
             this.gridColExportToBus.Frozen = true;
             resources.ApplyResources(this.gridColExportToBus, "gridColExportToBus");
             this.gridColExportToBus.Name = "gridColExportToBus";
+            this.gridColExportToBus.ReadOnly = true;
             this.gridColExportToBus.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             // 
             // gridColType
