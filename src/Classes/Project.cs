@@ -106,7 +106,7 @@ namespace PEX2.Classes
             return xmlSerializer;
         }
 
-        private static UnitAbstract createUnitOfType(UnitTypeEnum type)
+        internal static UnitAbstract createUnitOfType(UnitTypeEnum type)
         {
             switch (type)
             {
@@ -301,11 +301,11 @@ namespace PEX2.Classes
                 unit.ChannelsPer610[lx].Address = int.Parse(line.Substring(nS, 2));
                 unit.ChannelsPer610[lx].channelPair = int.Parse(line.Substring(nS + 7, 1));
                 // In the narrow layout the time field is three digits of seconds followed by one
-                // digit used as milliseconds.
-                if (firmwareChar == 0) unit.ChannelsPer610[lx].time = new TimeSpan(0,0, 0, int.Parse(line.Substring(nS + 3, 3)), int.Parse(line.Substring(nS + 6, 1)));
+                // digit of tenths.
+                if (firmwareChar == 0) unit.ChannelsPer610[lx].time = new TimeSpan(0,0, 0, int.Parse(line.Substring(nS + 3, 3)), 100 * int.Parse(line.Substring(nS + 6, 1)));
                 else switch (line.Substring(nS + 8, 1)) //1.23 and higher
                 {
-                    case "0": unit.ChannelsPer610[lx].time = new TimeSpan(0, 0, 0, int.Parse(line.Substring(nS + 3, 3)), int.Parse(line.Substring(nS + 6, 1))); break;
+                    case "0": unit.ChannelsPer610[lx].time = new TimeSpan(0, 0, 0, int.Parse(line.Substring(nS + 3, 3)), 100 * int.Parse(line.Substring(nS + 6, 1))); break;
                     case "1":  unit.ChannelsPer610[lx].time = new TimeSpan(0, 0, int.Parse(line.Substring(nS + 3, 2)), int.Parse(line.Substring(nS + 5, 2))); break;
                     case "2":  unit.ChannelsPer610[lx].time = new TimeSpan(int.Parse(line.Substring(nS + 3, 2)), int.Parse(line.Substring(nS + 5, 2)), 0); break;
                 }                                
@@ -598,10 +598,10 @@ namespace PEX2.Classes
             {
                 FormBusSynchronizer bus = new FormBusSynchronizer(connectedUnits, projectUnits, true);
                 bus.ShowDialog();
-                // On OK the user's filtered selection replaces the unit list. Otherwise every bus
-                // unit is merged in.
+                // On OK the user's filtered selection replaces the unit list. Otherwise (Cancel)
+                // every pair takes the default direction and every other unit is merged in.
                 if (bus.DialogResult == DialogResult.OK) this.projectUnits = bus.resultSet;//v tomto momente sa synchronizuje lebo je to prefiltrovane v BusSynchronize
-                else this.projectUnits = bus.getAllUnits(); //synchronize all and add all new units
+                else this.projectUnits = bus.getAllUnits(true); //synchronize all and add all new units
             }
             else
             {
