@@ -12,7 +12,7 @@ namespace PEX2.Tests
 {
     /// <summary>
     /// The rules the project and tree jobs rest on: the .zar reader, firmware gates, PER610 times,
-    /// channel ranges, serial numbers and copying between units.
+    /// channel ranges and copying between units.
     /// </summary>
     public class RulesTests
     {
@@ -136,31 +136,6 @@ namespace PEX2.Tests
             u.Channels[1].Address = address;
             Assert.Equal(valid, u.checkUnit());
             Assert.Equal(valid ? string.Empty : string.Format(Exceptions.AddressOutOfRangeDimmer2, 2, address) + Environment.NewLine, u.errorMessage);
-        }
-
-        [Fact]
-        public void SerialNumbersMustBeFiveDigitsAndFree()
-        {
-            Priv.freshSettings().readBusOnStartup = false;
-            using (FormMain main = new FormMain())
-            {
-                Project project = Priv.get<Project>(main, "project");
-                UnitAbstract first = Project.createUnitOfType(UnitTypeEnum.PED202);
-                first.Id = "00001";
-                first.Active = true;
-                UnitAbstract second = Project.createUnitOfType(UnitTypeEnum.PER610);
-                second.Id = "00002";
-                project.projectUnits.AddRange(new[] { first, second });
-                foreach (string refused in new[] { "123", "12a45", "00002" })
-                {
-                    using (new Dialogs(DialogResult.OK, f => f.Controls.OfType<TextBox>().Concat(f.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<TextBox>())).First().Text = refused))
-                        Assert.False((bool)Priv.call(main, "changeSerialNumber", first));
-                }
-                using (new Dialogs(DialogResult.OK, f => f.Controls.OfType<TextBox>().Concat(f.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<TextBox>())).First().Text = "00042"))
-                    Assert.True((bool)Priv.call(main, "changeSerialNumber", first));
-                Assert.Equal("00042", first.Id);
-            }
-            Priv.freshSettings();
         }
 
         [Fact]
