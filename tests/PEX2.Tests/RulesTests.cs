@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using PEX2.Classes;
 using PEX2.Classes.Units;
-using PEX2.Forms;
 using PEX2.Resources;
 using Xunit;
 
