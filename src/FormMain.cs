@@ -244,6 +244,9 @@ namespace PEX2
                     if (this.settings.connectPortOnStartup)
                         this.protocol.connectPort();
                     this.protocol.readAllUnits(splash.setProgress);
+                    if (this.settings.readDaliBusOnStartup)
+                        foreach (Classes.Units.UnitPEF150 pef in this.protocol.connectedUnits.OfType<Classes.Units.UnitPEF150>())
+                            pef.ballasts = this.protocol.daliReloadBallasts(pef, splash.setProgress);
                     this.statusBar.hideProgress();
                 }
                 catch (Exception ex)
@@ -376,6 +379,8 @@ namespace PEX2
                 else
                 {
                     newProject = Project.loadProject(true, path, this.statusBar, null);
+                    if(newProject == null)
+                        return;
                     this.project = newProject;
                 }
 
@@ -1580,7 +1585,6 @@ namespace PEX2
                 try
                 {
                     this.project.deleteUnit((UnitAbstract) this.treeViewMain.SelectedNode.Tag, this.loadTreeList);
-                    this.statusBar.addStatusMessage(Default.UnitPastedOverwrite2, statusMessageType.Success);
                 }
                 catch(Exception ex)
                 {
