@@ -112,6 +112,12 @@ namespace PEX2.Tests
         [Fact]
         public void SavedProjectOpensAgainWithTheSameUnits()
         {
+            using (StandIn bus = new StandIn(connect: false))
+                saveOpenAndStartNew();
+        }
+
+        private void saveOpenAndStartNew()
+        {
             start();
             string pex = Path.Combine(dir, "p.pex");
             main.openProject(file("old.zar", ped202, per610));
@@ -126,14 +132,14 @@ namespace PEX2.Tests
             Assert.Equal(TimeSpan.FromSeconds(90.5), ((UnitPER610)project.projectUnits.First(u => u.Id == "00042")).ChannelsPer610[0].time);
             Assert.Equal(5, ((UnitPED)project.projectUnits.First(u => u.Id == "00117")).ChannelsDimmer[0].Address);
 
-            using (new Dialogs(DialogResult.OK))
-            {
-                Priv.call(main, "menuItemFileNewProject_Click", null, EventArgs.Empty);
-                System.Threading.Thread reload = Priv.get<System.Threading.Thread>(main, "busReloading");
-                while (reload.IsAlive) Application.DoEvents();
-            }
+            // A new project is filled from the bus.
+            Priv.call(main, "PortConnect_Click", null, EventArgs.Empty);
+            Priv.call(main, "menuItemFileNewProject_Click", null, EventArgs.Empty);
+            System.Threading.Thread reload = Priv.get<System.Threading.Thread>(main, "busReloading");
+            while (reload.IsAlive) Application.DoEvents();
+            Priv.call(main, "PortConnect_Click", null, EventArgs.Empty);
             Assert.Equal(Default.projectUntitled, project.projectName);
-            Assert.Empty(project.projectUnits);
+            Assert.Equal(new[] { "00042", "00117", "00300", "00450" }, project.projectUnits.Select(u => u.Id).OrderBy(i => i));
         }
 
         [Fact]
