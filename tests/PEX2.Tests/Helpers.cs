@@ -79,4 +79,38 @@ namespace PEX2.Tests
             return s;
         }
     }
+
+    /// <summary>
+    /// A test of the main window: fresh settings without a bus read at start, a scratch folder,
+    /// and FormMain shown as the program shows it.
+    /// </summary>
+    public abstract class MainWindowTests : IDisposable
+    {
+        protected readonly string dir = Path.Combine(Path.GetTempPath(), "pex2-" + Guid.NewGuid().ToString("N"));
+        protected FormMain main;
+
+        protected MainWindowTests()
+        {
+            Directory.CreateDirectory(dir);
+            Priv.freshSettings().readBusOnStartup = false;
+        }
+
+        public void Dispose()
+        {
+            if (main != null) main.Dispose();
+            Directory.Delete(dir, true);
+            Priv.freshSettings();
+        }
+
+        protected FormMain start(string path = "")
+        {
+            main = new FormMain(path);
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        protected Project project { get { return Priv.get<Project>(main, "project"); } }
+        protected TreeView tree { get { return Priv.get<TreeView>(main, "treeViewMain"); } }
+    }
 }

@@ -13,25 +13,10 @@ namespace PEX2.Tests
     /// <summary>
     /// Start, projects, archive and tree jobs of the main window, and the rules they rest on.
     /// </summary>
-    public class ProgramTests : IDisposable
+    public class ProgramTests : MainWindowTests
     {
         private const string ped202 = "00117PED202" + "8123" + "05310509912503" + "Hall                  " + "06300509912503" + "Stairs                ";
         private const string per610 = "00042PER610" + "9012" + "0760125" + "0" + "Gate                  ";
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "pex2-" + Guid.NewGuid().ToString("N"));
-        private FormMain main;
-
-        public ProgramTests()
-        {
-            Directory.CreateDirectory(dir);
-            Priv.freshSettings().readBusOnStartup = false;
-        }
-
-        public void Dispose()
-        {
-            if (main != null) main.Dispose();
-            Directory.Delete(dir, true);
-            Priv.freshSettings();
-        }
 
         private string file(string name, params string[] lines)
         {
@@ -39,17 +24,6 @@ namespace PEX2.Tests
             File.WriteAllLines(path, lines, System.Text.Encoding.GetEncoding(1250));
             return path;
         }
-
-        private FormMain start(string path = "")
-        {
-            main = new FormMain(path);
-            main.Show();
-            Application.DoEvents();
-            return main;
-        }
-
-        private Project project { get { return Priv.get<Project>(main, "project"); } }
-        private TreeView tree { get { return Priv.get<TreeView>(main, "treeViewMain"); } }
 
         private TreeNode unitNode(UnitAbstract unit)
         {

@@ -15,33 +15,8 @@ namespace PEX2.Tests
     /// Project panel, add unit, serial number, address check, export and about, as FormMain joins
     /// them, then the address check's and the export's rules.
     /// </summary>
-    public class ProjectToolsTests : IDisposable
+    public class ProjectToolsTests : MainWindowTests
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "pex2-tools-" + Guid.NewGuid().ToString("N"));
-        private FormMain main;
-
-        public ProjectToolsTests()
-        {
-            Directory.CreateDirectory(dir);
-            Priv.freshSettings().readBusOnStartup = false;
-        }
-
-        public void Dispose()
-        {
-            if (main != null) main.Dispose();
-            Directory.Delete(dir, true);
-            Priv.freshSettings();
-        }
-
-        private void start()
-        {
-            main = new FormMain();
-            main.Show();
-            Application.DoEvents();
-        }
-
-        private Project project { get { return Priv.get<Project>(main, "project"); } }
-        private TreeView tree { get { return Priv.get<TreeView>(main, "treeViewMain"); } }
         private Control panel { get { return Priv.get<Panel>(main, "panelUnit").Controls[0]; } }
         private ToolStripDropDownButton status { get { return Priv.get<ToolStripDropDownButton>(main, "statusDropDownToolStrip"); } }
 
