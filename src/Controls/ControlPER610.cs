@@ -55,6 +55,21 @@ namespace PEX2.Controls
 
             grid.DataError += new DataGridViewDataErrorEventHandler(grid_DataError);
             grid.CellFormatting += new DataGridViewCellFormattingEventHandler(grid_CellFormatting);
+            grid.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(grid_EditingControlShowing);
+        }
+
+        /// <summary>
+        /// Mono's combo editor takes the column's items without DisplayMember and selects none of
+        /// them, so its list would show the raw pairs and open on no function. The editor shows
+        /// the names and starts on the cell's function.
+        /// </summary>
+        private void grid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            ComboBox editor = e.Control as ComboBox;
+            if (editor == null) return;
+            editor.DisplayMember = "Key";
+            foreach (KeyValuePair<string, int> item in editor.Items)
+                if (Equals(item.Value, grid.CurrentCell.Value)) editor.SelectedItem = item;
         }
 
         /// <summary>
@@ -98,15 +113,17 @@ namespace PEX2.Controls
         private void grid_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
             // Mono's combo cells ignore ValueMember: committing a choice parses the chosen item's
-            // text as the cell's int and fails. The chosen item's code is taken instead.
+            // text as the cell's int and fails. The chosen item's code is taken instead; with no
+            // item chosen the cell keeps its value (emptied, Mono would store the text next time).
             ComboBox editor = grid.EditingControl as ComboBox;
             if (e.ColumnIndex == grid.Columns.IndexOf(gridColFunction) && (e.Context & DataGridViewDataErrorContexts.Commit) != 0
-                && editor != null && editor.SelectedItem is KeyValuePair<string, int>)
+                && editor != null)
             {
-                int code = ((KeyValuePair<string, int>)editor.SelectedItem).Value;
+                object chosen = editor.SelectedItem;
                 e.Cancel = true;
                 grid.CancelEdit();
-                grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = code;
+                if (chosen is KeyValuePair<string, int>)
+                    grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = ((KeyValuePair<string, int>)chosen).Value;
                 return;
             }
             if (e.ColumnIndex == grid.Columns.IndexOf(gridColFunction))

@@ -113,12 +113,16 @@ namespace PEX2.Tests
             top.updwnBank.Value = 4;
             foreach (int row in new[] { 0, 1 })
             {
+                // As a user: a click on the cell opens its list on the cell's function, the user
+                // picks a function by the name it shows, then clicks the label cell.
                 grid().CurrentCell = grid().Rows[row].Cells["gridColFunction"];
-                grid().BeginEdit(false);
-                ((ComboBox)grid().EditingControl).SelectedIndex = (int)PERChannelFunction.DelayedOn;
-                grid().EndEdit();
+                ComboBox list = (ComboBox)grid().EditingControl;
+                Assert.Equal(Default.functionNoAction, list.Text);
+                list.SelectedIndex = list.FindStringExact(Default.functionDelayedOn);
+                grid().CurrentCell = grid().Rows[row].Cells["gridColLabel"];
             }
             Assert.Equal(Default.functionDelayedOn, grid().Rows[0].Cells["gridColFunction"].FormattedValue);
+            Assert.False(grid().Rows[0].Cells["gridColTime"].ReadOnly);
             grid().Rows[0].Cells["gridColTime"].Value = "2,5";
             grid().Rows[1].Cells["gridColTime"].Value = "soon";
             Assert.Equal(ControlUnitAbstract.COLOR_CHANGED, top.updwnBank.BackColor);
@@ -133,6 +137,27 @@ namespace PEX2.Tests
             Assert.Equal(TimeSpan.Zero, per.ChannelsPer610[1].time);
             Assert.Equal(25, standIn.Server.unit("00042").Channels[0].Time);
             Assert.False(((ControlUnitAbstract)panel).wasChanged());
+        }
+
+        [Fact]
+        public void AFunctionTheUnitLacksStaysWhenLeftAndGivesWayToAChosenOne()
+        {
+            start("00043 PER610 1.05");
+            ((UnitPER610)unit("00043")).ChannelsPer610[0].channelFunction = PERChannelFunction.RunDc;
+            open<ControlPER610>("00043");
+            DataGridViewCell function = grid().Rows[0].Cells["gridColFunction"];
+            DataGridViewCell label = grid().Rows[0].Cells["gridColLabel"];
+            grid().CurrentCell = function;
+            grid().CurrentCell = label;
+            Assert.Equal((int)PERChannelFunction.RunDc, function.Value);
+
+            grid().CurrentCell = label;
+            grid().CurrentCell = function;
+            ComboBox list = (ComboBox)grid().EditingControl;
+            list.SelectedIndex = list.FindStringExact(Default.functionRelay);
+            grid().CurrentCell = label;
+            bottom.btnSave.PerformClick();
+            Assert.Equal((int)PERChannelFunction.Relay, standIn.Server.unit("00043").Channels[0].Function);
         }
 
         [Fact]
