@@ -57,7 +57,7 @@ namespace PEX2.Controls
             }
             set
             {
-                if (this.tbShortFade != null) this.tbShortFade.Text = value.ToString();
+                if (this.tbShortFade != null) this.tbShortFade.Text = value.ToString(this.nfi);
             }
         }
         public Int32 LongFade
@@ -731,8 +731,8 @@ namespace PEX2.Controls
                     // When the limited text differs from the current text, this assignment raises
                     // this handler again.
                     if (!String.IsNullOrEmpty(this.tbShortFade.Text) && this.tbShortFade.Text.Substring(this.tbShortFade.Text.Length - 1, 1) == this.nfi.NumberDecimalSeparator)
-                        this.tbShortFade.Text = (DimmerChannel.shortFadeMax(unitFirmwareVersion, input)).ToString() + nfi.NumberDecimalSeparator;
-                    else this.tbShortFade.Text = DimmerChannel.shortFadeMax(unitFirmwareVersion, input).ToString();
+                        this.tbShortFade.Text = (DimmerChannel.shortFadeMax(unitFirmwareVersion, input)).ToString(nfi) + nfi.NumberDecimalSeparator;
+                    else this.tbShortFade.Text = DimmerChannel.shortFadeMax(unitFirmwareVersion, input).ToString(nfi);
                 }
             }
             else

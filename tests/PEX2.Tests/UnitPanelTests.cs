@@ -186,6 +186,22 @@ namespace PEX2.Tests
         }
 
         [Fact]
+        public void ShortFadesWithTenthsAreSavedBack()
+        {
+            start();
+            ((UnitPED)unit("00117")).ChannelsDimmer[0].shortFade = 2.5M;
+            open<ControlDimmer>("00117");
+            Priv.get<TextBox>(channel(1), "tbShortFade").Text = "1,5";
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+            {
+                bottom.btnSave.PerformClick();
+                Assert.Equal(0, dialogs.Answered);
+            }
+            Assert.Equal(25, standIn.Server.unit("00117").Channels[0].ShortFade);
+            Assert.Equal(15, standIn.Server.unit("00117").Channels[1].ShortFade);
+        }
+
+        [Fact]
         public void AnInvalidChannelBlocksTheUpload()
         {
             start();
