@@ -290,7 +290,10 @@ namespace PEX2
             {
                 // openProject(null) closes the open unit controls and the project, then creates a
                 // new one. Its units are cleared so the bus reload fills it.
+                Project current = this.project;
                 this.openProject(null); // new project
+                if(this.project == current)
+                    return; // the open was refused, so the current project keeps its units
                 this.project.projectUnits.Clear(); // load from bus instead of project
                 // reloadBus only starts a worker thread, so this returns before any unit has been
                 // read.
@@ -739,6 +742,8 @@ namespace PEX2
             var nodeProjectCurrent = treeProject == null
                 ? new TreeNode(string.Format(Exceptions.ProjectLoadingFailed1, string.Empty))
                 : new TreeNode(treeProject.projectName);
+            if(treeProject == null)
+                return nodeProjectCurrent;
 
             // Only the active project starts expanded and gets the current-project tooltip.
             if(treeProject.projectActive)
@@ -1300,15 +1305,18 @@ namespace PEX2
             {
                 return false;
             }
-            FormInputBox formInputBox = new FormInputBox(Default.ChangeSerialNumber, Default.EnterNewSerialNumber);
-            formInputBox.valueStr = ((UnitAbstract) unit).Id;
-            formInputBox.setMaxInputLength(5);
-            formInputBox.ShowDialog();
+            string newNumber;
+            using(FormInputBox formInputBox = new FormInputBox(Default.ChangeSerialNumber, Default.EnterNewSerialNumber))
+            {
+                formInputBox.valueStr = ((UnitAbstract) unit).Id;
+                formInputBox.setMaxInputLength(5);
+                formInputBox.ShowDialog();
 
-            if(formInputBox.DialogResult != DialogResult.OK)
-                return false;
+                if(formInputBox.DialogResult != DialogResult.OK)
+                    return false;
 
-            string newNumber = formInputBox.valueStr;
+                newNumber = formInputBox.valueStr;
+            }
             if(newNumber == null)
                 return false;
 
@@ -1369,6 +1377,8 @@ namespace PEX2
                 // A TreeNode passed to DoDragDrop is stored under its full type name, so this key
                 // retrieves it.
                 var nodeSource = (TreeNode) e.Data.GetData("System.Windows.Forms.TreeNode");
+                if(nodeSource == null)
+                    return;
 
                 this.project.pasteUnit(this.selectTabAndReloadTree, (UnitAbstract) nodeSource.Tag);
             }
@@ -1521,14 +1531,16 @@ namespace PEX2
         
         private void exportProject()
         {
-            FormExport formExport = new FormExport(this.project);
-            DialogResult result = formExport.ShowDialog();
-
-            // Both OK and Abort report the message from the export dialog. Any other result is
-            // silent.
-            if(result == DialogResult.OK || result == DialogResult.Abort)
+            using(FormExport formExport = new FormExport(this.project))
             {
-                this.statusBar.addStatusMessage(formExport.returnMessage, formExport.returnMessageMore, formExport.returnState);
+                DialogResult result = formExport.ShowDialog();
+
+                // Both OK and Abort report the message from the export dialog. Any other result is
+                // silent.
+                if(result == DialogResult.OK || result == DialogResult.Abort)
+                {
+                    this.statusBar.addStatusMessage(formExport.returnMessage, formExport.returnMessageMore, formExport.returnState);
+                }
             }
         }
 

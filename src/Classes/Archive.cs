@@ -75,14 +75,12 @@ namespace PEX2.Classes
         /// Load all PEX-projects into "projects"
         /// </summary>
         public void loadArchive(List<UnitAbstract> connectedUnits, ProgressInfoDlg progressInfo) {
-            statusBar.setProgress(true);
             projects.Clear();
 
-            // The progress bar was already switched on above; the finally block is not reached
-            // from here, so it stays visible.
             if (this.archiveDir == null) {
                 return; // archiveDir muss angegeben werden
             }
+            statusBar.setProgress(true);
             try {
                 
                 string[] searchExtensions = new string[] { "*.pex", "*.zar" };

@@ -152,8 +152,8 @@ namespace PEX2.Classes
             {
                 Project project;
                 // Any extension other than ".zar", including ".pex" and unknown ones, is treated
-                // as XML. The comparison is ordinal and case-sensitive.
-                if (String.Compare(System.IO.Path.GetExtension(path), ".zar") != 0) //podla koncovky pex ili zar
+                // as XML. The comparison ignores case.
+                if (String.Compare(System.IO.Path.GetExtension(path), ".zar", StringComparison.OrdinalIgnoreCase) != 0) //podla koncovky pex ili zar
                 {
                     using (StreamReader reader = File.OpenText(path))
                     {
@@ -499,9 +499,6 @@ namespace PEX2.Classes
 
         public bool saveProjectAs()
         {
-            // projectCreated is reset on every Save As, so a copy saved under a new name counts as
-            // newly created.
-            projectCreated = DateTime.Now;
             //zobrazim si dialogove okno a ponukam zadat zaist a ulozim
             using (SaveFileDialog saveFileDialog = new SaveFileDialog())
             {
@@ -515,6 +512,9 @@ namespace PEX2.Classes
                 DialogResult result = saveFileDialog.ShowDialog();
                 if (result == DialogResult.OK)
                 {
+                    // projectCreated is reset on every confirmed Save As, so a copy saved under a
+                    // new name counts as newly created.
+                    projectCreated = DateTime.Now;
                     Path = saveFileDialog.FileName;
                     projectName = getName(Path);
                     // projectNew must be false before saveProject runs, otherwise saveProject
@@ -570,7 +570,7 @@ namespace PEX2.Classes
                     return true;
                 }
             }
-            catch (InvalidOperationException e)
+            catch (Exception e) when (e is InvalidOperationException || e is IOException || e is UnauthorizedAccessException)
             {
                 ExceptionHandler.handleThis(e);
                 statusBar.addStatusMessage(PEX2.Resources.Exceptions.ErrorWritingXml1, e.Message, statusMessageType.Error);
@@ -596,12 +596,14 @@ namespace PEX2.Classes
 
             if (settings.useSynchronization) // if synchronization switched on
             {
-                FormBusSynchronizer bus = new FormBusSynchronizer(connectedUnits, projectUnits, true);
-                bus.ShowDialog();
-                // On OK the user's filtered selection replaces the unit list. Otherwise (Cancel)
-                // every pair takes the default direction and every other unit is merged in.
-                if (bus.DialogResult == DialogResult.OK) this.projectUnits = bus.resultSet;//v tomto momente sa synchronizuje lebo je to prefiltrovane v BusSynchronize
-                else this.projectUnits = bus.getAllUnits(true); //synchronize all and add all new units
+                using (FormBusSynchronizer bus = new FormBusSynchronizer(connectedUnits, projectUnits, true))
+                {
+                    bus.ShowDialog();
+                    // On OK the user's filtered selection replaces the unit list. Otherwise (Cancel)
+                    // every pair takes the default direction and every other unit is merged in.
+                    if (bus.DialogResult == DialogResult.OK) this.projectUnits = bus.resultSet;//v tomto momente sa synchronizuje lebo je to prefiltrovane v BusSynchronize
+                    else this.projectUnits = bus.getAllUnits(true); //synchronize all and add all new units
+                }
             }
             else
             {
@@ -685,9 +687,12 @@ namespace PEX2.Classes
 
         public void addNewUnit(selectTabDlg selectTab)
         {
-            FormSelectUnitType unitType = new FormSelectUnitType();
-            if (unitType.ShowDialog() != DialogResult.OK) return;
-            UnitTypeEnum selectedType = unitType.selectedUnit;
+            UnitTypeEnum selectedType;
+            using (FormSelectUnitType unitType = new FormSelectUnitType())
+            {
+                if (unitType.ShowDialog() != DialogResult.OK) return;
+                selectedType = unitType.selectedUnit;
+            }
             addUnitOfType(selectTab, selectedType);
         }
 
@@ -729,8 +734,8 @@ namespace PEX2.Classes
                 // Yes saves and closes, No discards changes, and Cancel returns false to keep the
                 // project open.
                 var result = MessageBox.Show(Resources.Default.ProjectModifiedSaveChanges, Resources.Default.ProjectClosing, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                // The project closes even when saving fails or the Save As dialog is cancelled.
-                if (result == System.Windows.Forms.DialogResult.Yes) { this.saveProject(); }
+                // When saving fails or the Save As dialog is cancelled, the project stays open.
+                if (result == System.Windows.Forms.DialogResult.Yes) { return this.saveProject(); }
                 else if (result == System.Windows.Forms.DialogResult.No) { /* do not save */ }
                 else { return false; }
             }

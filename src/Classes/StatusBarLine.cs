@@ -119,6 +119,7 @@ namespace PEX2.Classes
                 return;
             }
             progressBar.Visible = false;
+            performedSteps = 0;
         }
         #endregion progress method
 

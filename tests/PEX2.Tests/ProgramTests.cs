@@ -81,6 +81,8 @@ namespace PEX2.Tests
                 Assert.Equal(1, dialogs.Answered);
             }
             Assert.Equal("saved", project.projectName);
+            using (new Dialogs(DialogResult.OK)) main.openProject(file("UPPER.ZAR", per610));
+            Assert.Equal("00042", project.projectUnits.Single().Id);
         }
 
         [Fact]
@@ -114,6 +116,36 @@ namespace PEX2.Tests
             Priv.call(main, "PortConnect_Click", null, EventArgs.Empty);
             Assert.Equal(Default.projectUntitled, project.projectName);
             Assert.Equal(new[] { "00042", "00117", "00300", "00450" }, project.projectUnits.Select(u => u.Id).OrderBy(i => i));
+        }
+
+        [Fact]
+        public void AProjectStaysOpenWithItsUnitsWhenItCannotBeClosed()
+        {
+            start();
+            string pex = Path.Combine(dir, "kept.pex");
+            main.openProject(file("old.zar", ped202, per610));
+            using (StreamWriter writer = File.CreateText(pex)) Project.getXmlSerializer().Serialize(writer, project);
+            main.openProject(pex);
+            Project kept = project;
+
+            // A unit panel whose edit the user does not leave.
+            Settings.GetSettings().saveUnitOnLeave = yesNoAsk.ask;
+            main.selectTabAndNode(kept.projectUnits.First(u => u.Id == "00117"));
+            Priv.get<TopDefault>(Priv.get<Panel>(main, "panelUnit").Controls[0], "topDefault").updwnBank.Value = 5;
+            kept.projectChanged = false;
+            using (Dialogs dialogs = new Dialogs(DialogResult.Cancel))
+                Priv.call(main, "menuItemFileNewProject_Click", null, EventArgs.Empty);
+            Assert.Same(kept, project);
+            Assert.Equal(2, kept.projectUnits.Count);
+
+            // Changes the user wants saved, into a folder that is gone.
+            Settings.GetSettings().saveUnitOnLeave = yesNoAsk.no;
+            kept.Path = Path.Combine(dir, "gone", "kept.pex");
+            kept.projectChanged = true;
+            using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
+                Priv.call(main, "menuItemFileNewProject_Click", null, EventArgs.Empty);
+            Assert.Same(kept, project);
+            Assert.True(kept.projectChanged);
         }
 
         [Fact]
