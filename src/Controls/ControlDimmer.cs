@@ -167,6 +167,7 @@ namespace PEX2.Controls
 
         internal void fillChannels()
         {
+            for (int i = panelMid.Controls.Count - 1; i >= 0; i--) panelMid.Controls[i].Dispose();
             panelMid.Controls.Clear();
             // Controls docked Top stack so that the last one added sits topmost, so adding in
             // reverse puts channel 0 at the top and leaves panelMid.Controls holding the channels

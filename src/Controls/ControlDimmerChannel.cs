@@ -808,7 +808,7 @@ namespace PEX2.Controls
             // This acts only while the online box is greyed out, hints are active and the panel is
             // editable.
             if (this.cbOnline.Enabled || !this.ttVerbose.Active || isDisabled) return;
-            Control c = GetChildAtPoint(e.Location);
+            Control c = gbChannel.GetChildAtPoint(e.Location);
             if( (c!=null)  && (c == cbOnline))
             {
                 // Successive moves over the box alternate between showing and hiding the hint.
@@ -1082,7 +1082,7 @@ namespace PEX2.Controls
             this.Controls.Add(this.gbChannel);
             this.MinimumSize = new System.Drawing.Size(380, 130);
             this.Name = "ControlDimmerChannel";
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ControlDimmerChannel_MouseMove);
+            this.gbChannel.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ControlDimmerChannel_MouseMove);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbarMax)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbarInter)).EndInit();

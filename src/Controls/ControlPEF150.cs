@@ -357,6 +357,8 @@ namespace PEX2.Controls
             }
             else
             {
+                // The two button channels take addresses too, as countOccupied counts them.
+                enabled = NumPedChannels;
                 foreach (var ch in channelsPEF)
                 {
                     if (ch.enabled)
@@ -366,8 +368,8 @@ namespace PEX2.Controls
                 }
             }
             // Integer division, so the result is rounded down. For example, 6 enabled rows
-            // searched in the grid count as 8 occupied, giving 32 / 8 - 1 = 3. With false, the
-            // button channels are not added to the count.
+            // searched in the grid count as 8 occupied, giving 32 / 8 - 1 = 3. Both ways count the
+            // button channels.
             return (MaxChannels / enabled) - 1;
         }
 
@@ -389,6 +391,7 @@ namespace PEX2.Controls
 
         internal void fillChannels()
         {
+            for (int i = panelPEDChannels.Controls.Count - 1; i >= 0; i--) panelPEDChannels.Controls[i].Dispose();
             panelPEDChannels.Controls.Clear();
             // Built in reverse order, so that with Dock Top button1 ends up above button2.
             // TabIndex = i keeps the tab order as button1, then button2.
@@ -425,6 +428,8 @@ namespace PEX2.Controls
                 gridPEFChannels.Rows.Add();
                 DataGridViewRow row = gridPEFChannels.Rows[i];
                 row.Cells["gridColEnabled"].Value = ch.enabled;
+                // A disabled row's label and address are not editable until it is enabled.
+                if (!ch.enabled) row.Cells["gridColLabel"].ReadOnly = row.Cells["gridColAddress"].ReadOnly = true;
                 if (settings.addressType == PEX2.Classes.addressType.ApolloArt)
                 {
                     row.Cells["gridColAddress"].Value = ch.Address;
@@ -502,7 +507,7 @@ namespace PEX2.Controls
             // In Cue mode addresses come from the device address, so the column stays read-only
             // whether or not the unit is disabled. In DMX mode, editing is set per row when
             // Enabled changes.
-            gridColAddress.ReadOnly = settings.addressType == Classes.addressType.Cue;
+            gridColAddress.ReadOnly = settings.addressType == Classes.addressType.Cue || disable;
             gridColEnabled.ReadOnly = disable;
             gridColLabel.ReadOnly = disable;
             foreach (ControlDimmerChannel ch in panelPEDChannels.Controls)

@@ -240,6 +240,12 @@ namespace PEX2.Controls
 
         public virtual void OnlineTimerTick() { }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null) components.Dispose();
+            base.Dispose(disposing);
+        }
+
         #region Component Designer generated code
         private void InitializeComponent()
         {

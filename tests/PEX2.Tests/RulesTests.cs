@@ -161,6 +161,14 @@ namespace PEX2.Tests
             fluorescent.ChannelsDimmer[1].channelFunction = DimmerChannelFunction.Fluorescent;
             Assert.Throws<NotSupportedException>(() => dimmer.copyTo(fluorescent));
             Assert.Throws<InvalidOperationException>(() => dimmer.copyTo(unit(UnitTypeEnum.PED108, "2.0")));
+
+            UnitPEF150 withBallasts = (UnitPEF150)unit(UnitTypeEnum.PEF150, "2.0");
+            withBallasts.ballasts.Add(new Ballast(3));
+            UnitPEF150 pef = (UnitPEF150)unit(UnitTypeEnum.PEF150, "2.0");
+            pef.ballasts.Add(new Ballast(5));
+            pef.copyTo(withBallasts);
+            pef.copyTo(withBallasts);
+            Assert.Equal(3, pef.ballasts.Single().shortAddress);
         }
     }
 }

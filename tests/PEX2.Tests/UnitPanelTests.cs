@@ -220,7 +220,6 @@ namespace PEX2.Tests
         [Theory]
         [InlineData("00042", new[] { 7, 8, 9, 10, 11, 12 })]
         [InlineData("00117", new[] { 3, 4 })]
-        [InlineData("00300", new[] { 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31, 32 })]
         public void CueAddressingRenumbersTheChannelsFromTheDeviceAddress(string id, int[] addresses)
         {
             start(set: s => s.addressType = addressType.Cue);
@@ -237,6 +236,21 @@ namespace PEX2.Tests
             Assert.False(((ControlUnitAbstract)panel).wasChanged());
             if (panel is ControlDimmer) Assert.Equal(addresses, new[] { channel(0).Address, channel(1).Address });
             else Assert.Equal(addresses, grid(panel is ControlPER610 ? "grid" : "gridPEFChannels").Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells["gridColAddress"].Value));
+        }
+
+        [Fact]
+        public void APef150WithItsChannelsOffOpensAndCountsItsButtonsInTheCueRange()
+        {
+            start(set: s => s.addressType = addressType.Cue);
+            foreach (UnitPEF150Channel c in ((UnitPEF150)unit("00300")).unitPEF150Channel) c.enabled = false;
+            open<ControlPEF150>("00300");
+            Assert.Equal(15, top.updwnDeviceAddress.Maximum);
+
+            grid("gridPEFChannels").Rows[0].Cells["gridColEnabled"].Value = true;
+            Assert.Equal(9, top.updwnDeviceAddress.Maximum);
+            top.updwnDeviceAddress.Value = 9;
+            bottom.btnSave.PerformClick();
+            Assert.Equal(28, standIn.Server.unit("00300").Channels[0].Address);
         }
 
         [Theory]

@@ -223,6 +223,10 @@ namespace PEX2.Classes.Units
             {
                 throw new FormatException(Default.errorMustBeANumber, e);
             }
+            catch (OverflowException e)
+            {
+                throw new FormatException(Default.errorMustBeANumber, e);
+            }
         }
 
         private void prepareChannels()

@@ -98,15 +98,17 @@ namespace PEX2.Classes.Units
 				targetChan.Name = sourceChan.Name;
 			}
 			
-			//copy ballasts assigned to channels
+			//copy ballasts assigned to channels, in place of the ones this unit had
+			List<Ballast> copied = new List<Ballast>();
 			foreach (Ballast b in s.ballasts)
 			{
 				Ballast n = new Ballast(b.shortAddress);
 				foreach (int c in b.assignedToChannelNum)
 				    n.assignedToChannelNum.Add(c);
 				
-				t.ballasts.Add(n);
+				copied.Add(n);
 			}
+			t.ballasts = copied;
 		}
 		
 		/// <summary>
