@@ -45,6 +45,8 @@ namespace PEX2.Forms
             if (this.UseGuiSynchronization)
             {
                 this.InitializeComponent();
+                // Row i stays pair i: the grid is not sorted.
+                foreach (DataGridViewColumn column in gridUnits.Columns) column.SortMode = DataGridViewColumnSortMode.NotSortable;
                 fillGrid();
                 addGridListeners();
                 // Tooltips show only when the verbose tooltip setting is on.
@@ -95,7 +97,7 @@ namespace PEX2.Forms
                         // project units with that Id stay unpaired.
                         if (connectedUnit.Id == projectUnit.Id)
                         {
-                            if (connectedUnitsSync.Contains(projectUnit))
+                            if (projectUnitsSync.Contains(projectUnit))
                             {
                                 break;
                             }
@@ -215,6 +217,7 @@ namespace PEX2.Forms
             // Cancels the edit so the double-click does not also toggle a check box before the
             // comparison opens.
             this.gridUnits.CancelEdit();
+            if (e.RowIndex < 0) return; // a header
             showFormCompareUnits(e.RowIndex);
         }
         
@@ -348,8 +351,8 @@ namespace PEX2.Forms
         }
         /// <summary>
         /// Writes each project unit ticked for export through its paired bus unit's Protocol. The
-        /// user confirms once, before the first write. Declining ends the loop before anything is
-        /// written.
+        /// user confirms once, before the first write. Declining writes nothing and keeps the dialog
+        /// open.
         /// </summary>
         private void executeSynchronization(ProgressInfoDlg progressInfo)
         {
@@ -367,7 +370,8 @@ namespace PEX2.Forms
                     {
                         if (!changeConfirmed && MessageBox.Show(Default.ConfirmationOverwriteBusAll, Default.Confirmation, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
                         {
-                            break;
+                            // Nothing is written and the dialog stays open for another choice.
+                            return;
                         }
                         changeConfirmed = true;
                         connectedUnitsSync[i].Protocol.writeUnit(projectUnitsSync[i]);
@@ -376,6 +380,7 @@ namespace PEX2.Forms
                 // Built after the writes, so units sent to the bus are returned with the
                 // OverwriteUnitsOnBus direction.
                 resultSet = getAllUnits(false);
+                this.DialogResult = DialogResult.OK;
             }
             finally
             {
@@ -539,7 +544,6 @@ namespace PEX2.Forms
             this.btnExecute.AccessibleName = null;
             resources.ApplyResources(this.btnExecute, "btnExecute");
             this.btnExecute.BackgroundImage = null;
-            this.btnExecute.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnExecute.Font = null;
             this.btnExecute.Name = "btnExecute";
             this.ttVerbose.SetToolTip(this.btnExecute, resources.GetString("btnExecute.ToolTip"));

@@ -67,9 +67,11 @@ namespace PEX2.Tests
                     if (!(form is FormBusSynchronizer)) { confirmation = form.Text; return; }
                     DataGridView grid = Priv.get<DataGridView>(form, "gridUnits");
                     listed = string.Join("|", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["gridColId"].Value + " " + r.Cells["gridColChannels"].Value));
+                    click(form, -1, "gridColLabel");
                     Priv.get<Button>(form, "btnAllKeep").PerformClick();
-                    click(form, 1, "gridColExportToBus");
-                    click(form, 0, "gridColOverwriteFromBus");
+                    Func<string, int> row = id => grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["gridColId"].Value == id).Index;
+                    click(form, row("00117"), "gridColExportToBus");
+                    click(form, row("00042"), "gridColOverwriteFromBus");
                     using (new Dialogs(DialogResult.OK, f => { if (f != form) confirmation = f.Text; }))
                         Priv.get<Button>(form, "btnExecute").PerformClick();
                 }))
@@ -110,6 +112,23 @@ namespace PEX2.Tests
         }
 
         [Fact]
+        public void DecliningTheOverwriteWritesNothingAndKeepsTheDialogOpen()
+        {
+            settings.synchronizationDirectionDefault = synchronizationDirection.OverwriteUnitsOnBus;
+            using (FormBusSynchronizer sync = new FormBusSynchronizer(new List<UnitAbstract> { ped("00001", true) }, new List<UnitAbstract> { ped("00001", false) }, true))
+            {
+                sync.Show();
+                using (Dialogs dialogs = new Dialogs(DialogResult.Cancel))
+                {
+                    Priv.get<Button>(sync, "btnExecute").PerformClick();
+                    Assert.Equal(1, dialogs.Answered);
+                }
+                Assert.Equal(DialogResult.None, sync.DialogResult);
+                Assert.Null(sync.resultSet);
+            }
+        }
+
+        [Fact]
         public void CompareMarksTheDifferingValues()
         {
             UnitPER610 busGate = new UnitPER610 { Id = "00042", Firmware = "2.1", Bank = 1 };
@@ -132,6 +151,7 @@ namespace PEX2.Tests
                         marked.Add(form.Text + ": " + string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value)));
             }))
             {
+                Priv.call(sync, "gridUnits_CellDoubleClick", null, new DataGridViewCellEventArgs(0, -1));
                 Priv.call(sync, "gridUnits_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
                 Priv.call(sync, "gridUnits_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 1));
             }
@@ -175,14 +195,14 @@ namespace PEX2.Tests
         public void PairsByIdAndLeavesTheOthersAfterThePairs(synchronizationDirection direction)
         {
             settings.synchronizationDirectionDefault = direction;
-            UnitPED busPaired = ped("00001", true), busOnly = ped("00002", true);
+            UnitPED busPaired = ped("00001", true), busOnly = ped("00002", true), busTwin = ped("00001", true);
             UnitPED projectPaired = ped("00001", true, "Hall"), projectOnly = ped("00003", true);
             busPaired.Protocol = new ProtocolPexOverIP(new StatusBarLine());
 
-            List<UnitAbstract> all = new FormBusSynchronizer(new List<UnitAbstract> { busPaired, busOnly }, new List<UnitAbstract> { projectOnly, projectPaired }, false).getAllUnits();
+            List<UnitAbstract> all = new FormBusSynchronizer(new List<UnitAbstract> { busPaired, busOnly, busTwin }, new List<UnitAbstract> { projectOnly, projectPaired }, false).getAllUnits();
 
             UnitAbstract chosen = direction == synchronizationDirection.OverwriteFromBus ? busPaired : projectPaired;
-            Assert.Equal(new UnitAbstract[] { chosen, busOnly, projectOnly }, all);
+            Assert.Equal(new UnitAbstract[] { chosen, busOnly, busTwin, projectOnly }, all);
             Assert.Equal(direction, chosen.syncDirection);
             Assert.True(chosen.Connected && busOnly.Connected && !projectOnly.Connected);
             Assert.Equal("Hall", chosen.Label);
