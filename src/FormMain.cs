@@ -1387,17 +1387,17 @@ namespace PEX2
         private void treeViewMain_DragOver(object sender, DragEventArgs e)
         {
             Point pnt = this.treeViewMain.PointToClient(new Point(e.X, e.Y));
-            TreeNode qqq = this.treeViewMain.GetNodeAt(pnt);
+            TreeNode nodeDestiny = this.treeViewMain.GetNodeAt(pnt);
 
-            if(qqq == null || qqq.Tag == null)
+            if(nodeDestiny == null || nodeDestiny.Tag == null)
             {
                 e.Effect = DragDropEffects.None;
                 return;
             }
 
-            if(typeof(UnitAbstract).IsInstanceOfType(qqq.Tag))
+            if(typeof(UnitAbstract).IsInstanceOfType(nodeDestiny.Tag))
             {
-                if(((UnitAbstract) qqq.Tag).Active)
+                if(((UnitAbstract) nodeDestiny.Tag).Active)
                 {
                     e.Effect = DragDropEffects.Link;
                 }
@@ -1407,16 +1407,16 @@ namespace PEX2
                 }
                 return;
             }
-            else if(typeof(string).IsInstanceOfType(qqq.Tag))
+            else if(typeof(string).IsInstanceOfType(nodeDestiny.Tag))
             {
                 e.Effect = DragDropEffects.None;
                 // Hovering over a folder expands it so its units can become drop targets.
-                if(!qqq.IsExpanded)
+                if(!nodeDestiny.IsExpanded)
                 {
-                    qqq.Expand();
+                    nodeDestiny.Expand();
                 }
             }
-            else if(qqq.Tag is Project && ((Project) qqq.Tag).projectActive)
+            else if(nodeDestiny.Tag is Project && ((Project) nodeDestiny.Tag).projectActive)
             {
                 e.Effect = DragDropEffects.Copy; 
             }
@@ -1424,7 +1424,7 @@ namespace PEX2
             {
                 e.Effect = DragDropEffects.None;
             }
-            Console.WriteLine("Drogy {0}  at pos x {1}, y {2}", qqq, e.X, e.Y);
+            Console.WriteLine("Drogy {0}  at pos x {1}, y {2}", nodeDestiny, e.X, e.Y);
         }
 
         private void treeViewMain_ItemDrag(object sender, ItemDragEventArgs e)

@@ -126,20 +126,20 @@ namespace PEX2.Classes
         }
         internal void CopyToClipboard(bool copyAll)
         {
-            object[] MyObject;
+            object[] items;
             // With nothing selected, copies every line, the same as copyAll.
             if (copyAll || lbMonitor.SelectedItems.Count == 0)
             {
-                MyObject = new object[lbMonitor.Items.Count];
-                lbMonitor.Items.CopyTo(MyObject, 0);
+                items = new object[lbMonitor.Items.Count];
+                lbMonitor.Items.CopyTo(items, 0);
             }
             else
             {
-                MyObject = new object[lbMonitor.SelectedItems.Count];
-                lbMonitor.SelectedItems.CopyTo(MyObject, 0);
+                items = new object[lbMonitor.SelectedItems.Count];
+                lbMonitor.SelectedItems.CopyTo(items, 0);
             }
             StringBuilder sb = new StringBuilder();
-            foreach (object o in MyObject)
+            foreach (object o in items)
             {
                 sb.AppendLine(o.ToString());
             }

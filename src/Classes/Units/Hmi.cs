@@ -24,7 +24,7 @@ namespace PEX2.Classes.Units
         /// <summary>
         /// Builds a sample Hmi object graph and writes it to a file in the working directory.
         /// </summary>
-        public static void prdyMrdy()
+        public static void writeSampleHmi()
         {
             Hmi h1 = new Hmi();
             HmiPort p1 = new HmiPort();
@@ -39,7 +39,7 @@ namespace PEX2.Classes.Units
             SceneChannel can3 = new SceneChannel();
             UnitPER610 perek = new UnitPER610();
             UnitPEF150 eFka = new UnitPEF150();
-            UnitPED jdjjd = new UnitPED();
+            UnitPED ped = new UnitPED();
             Ballast trafo = new Ballast(3);
 
 
@@ -50,7 +50,7 @@ namespace PEX2.Classes.Units
             p1.Address = "COM4";    
             p1.InterfaceType = HmiPort.InterfaceTypes.serialPex;    
             p1.Units.Add(perek);    
-            p1.Units.Add(jdjjd);    
+            p1.Units.Add(ped);    
             p1.Units.Add(eFka);    
             perek.Bank = 4;    
             perek.ChannelsPer610[0].Name = "Nádraží Hovadov";    

@@ -58,10 +58,10 @@ namespace PEX2.Classes.Units
             // 0-based index.
             Int32 numChannels = UnitAbstract.numChannels(this.UnitType);
             this.ChannelsDimmer = new DimmerChannel[numChannels];
-            for (Int32 num = 0; num < numChannels; num++)
+            for (Int32 i = 0; i < numChannels; i++)
             {
-                this.ChannelsDimmer[num] = new DimmerChannel();
-                this.ChannelsDimmer[num].ChannelNum = num;
+                this.ChannelsDimmer[i] = new DimmerChannel();
+                this.ChannelsDimmer[i].ChannelNum = i;
             }
         }
 
@@ -85,22 +85,22 @@ namespace PEX2.Classes.Units
             // loop.
             if (this.UnitType != source.UnitType) { throw new InvalidOperationException("Trying to copy to another type of unit is bad!"); }
 
-            UnitDimmerAbstract up = (UnitDimmerAbstract)source;//source unit
-            UnitDimmerAbstract pm = this;//destination unit
+            UnitDimmerAbstract src = (UnitDimmerAbstract)source;//source unit
+            UnitDimmerAbstract dst = this;//destination unit
 
             // Firmware is kept on a connected unit, since the feature checks below test the
             // device's own version.
-            if(!Connected)pm.Firmware = up.Firmware;
-            pm.Bank = up.Bank;
-            pm.DeviceAddress = up.DeviceAddress;
-            pm.Filter = up.Filter;
-            pm.Label = up.Label;
-            pm.LongPress = up.LongPress;
+            if(!Connected)dst.Firmware = src.Firmware;
+            dst.Bank = src.Bank;
+            dst.DeviceAddress = src.DeviceAddress;
+            dst.Filter = src.Filter;
+            dst.Label = src.Label;
+            dst.LongPress = src.LongPress;
 
-            for (int i = 0; i < up.ChannelsDimmer.Length; i++)
+            for (int i = 0; i < src.ChannelsDimmer.Length; i++)
 			{
                 DimmerChannel destinationChannel = this.ChannelsDimmer[i];
-                DimmerChannel sourceChannel = up.ChannelsDimmer[i];
+                DimmerChannel sourceChannel = src.ChannelsDimmer[i];
 
                 destinationChannel.Address = sourceChannel.Address;
                 // When a device is connected, the copy stops with an exception at the first

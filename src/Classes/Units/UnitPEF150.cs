@@ -80,11 +80,11 @@ namespace PEX2.Classes.Units
 			t.LongPress = s.LongPress;
 			
 			// Relies on both units having the same channel count.
-			for (int unit = 0; unit < s.ChannelsDimmer.Length; unit++)
+			for (int i = 0; i < s.ChannelsDimmer.Length; i++)
 			{
 				
-				UnitPEF150Channel targetChan = t.unitPEF150Channel[unit];
-				UnitPEF150Channel sourceChan = s.unitPEF150Channel[unit];
+				UnitPEF150Channel targetChan = t.unitPEF150Channel[i];
+				UnitPEF150Channel sourceChan = s.unitPEF150Channel[i];
 				
 				targetChan.enabled = sourceChan.enabled;
 				targetChan.Address = sourceChan.Address;
