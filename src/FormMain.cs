@@ -1642,12 +1642,12 @@ namespace PEX2
             if(connectionStatus)
             {
                 // The button text names the action a click will perform next.
-                this.toolStripButton_PortConnect.Image = (System.Drawing.Image) icons.portConnected;
+                this.toolStripButton_PortConnect.Image = icons.portConnected;
                 this.toolStripButton_PortConnect.Text = Resources.Default.DisconnectPort;
             }
             else
             {
-                this.toolStripButton_PortConnect.Image = (System.Drawing.Image) icons.portNotConnected;
+                this.toolStripButton_PortConnect.Image = icons.portNotConnected;
                 this.toolStripButton_PortConnect.Text = Resources.Default.ConnectPort;
             }
         }

@@ -47,10 +47,10 @@ namespace PEX2.Classes {
       // logged only.
       switch ( messageType ) {
         case statusMessageType.Error:
-          MessageBox.Show(moreInformation.ToString(), message.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          MessageBox.Show(moreInformation, message, MessageBoxButtons.OK, MessageBoxIcon.Warning);
           break;
         case statusMessageType.ProgramError:
-          MessageBox.Show(moreInformation.ToString(), message.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+          MessageBox.Show(moreInformation, message, MessageBoxButtons.OK, MessageBoxIcon.Stop);
           break;
       }
     }

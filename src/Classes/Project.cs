@@ -639,8 +639,7 @@ namespace PEX2.Classes
             string strId = id.ToString();
             if (strId.Length != 5) return null;  //ak to nie je dlzka 5 urobi error
 
-            var unit = projectUnits.Find(u => u.Id == strId);
-            return unit;
+            return projectUnits.Find(u => u.Id == strId);
         }
 
         public void setActive(bool active)
@@ -671,7 +670,7 @@ namespace PEX2.Classes
                 // flag.
                 unit.Connected = false; //nikdy nechaj vznikut connected elementu
                 unit.Id = unitCopy.Id; 
-                unit.Firmware = "2.0";
+                unit.Firmware = UnitAbstract.NewestFirmware;
                 unit.NewUnit = true; 
                 newUnit = true;
             }
@@ -704,7 +703,7 @@ namespace PEX2.Classes
             // Every new unit starts with the placeholder Id "00000", so unitWithSameId can match
             // several added units.
             unit.Id = "00000";
-            unit.Firmware = "2.0";
+            unit.Firmware = UnitAbstract.NewestFirmware;
             unit.NewUnit = true;
 
             projectUnits.Add(unit);

@@ -365,8 +365,7 @@ namespace PEX2.Classes
                 numberFormatInfo.NumberDecimalSeparator = ".";
                 try
                 {
-                    decimal decimalValue = Decimal.Parse(Firmware, numberFormatInfo);
-                    return decimalValue;
+                    return Decimal.Parse(Firmware, numberFormatInfo);
                 }
                 catch (FormatException exc)
                 {

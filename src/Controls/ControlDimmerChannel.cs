@@ -274,7 +274,7 @@ namespace PEX2.Controls
             // item once the items and ValueMember exist. Filling it reads this.unit, so unit must
             // already be assigned.
             this.prepareFunctionsCombo();
-            this.Function = (DimmerChannelFunction)chan.channelFunction;
+            this.Function = chan.channelFunction;
             this.wasChanged = false;
 
             this.setTitle();
@@ -570,7 +570,7 @@ namespace PEX2.Controls
                     tBase.Text = "100";
                     newval = 100;
                 }
-                tBar.Value = (int)System.Math.Round((float)newval);
+                tBar.Value = newval;
 
                 // The slider is synced before this return, so a disabled panel still shows its
                 // slider at the text value. Colouring and wasChanged are skipped.

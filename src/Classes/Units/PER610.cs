@@ -156,7 +156,7 @@ namespace PEX2.Classes.Units
                 {
                     prepareChannels();
                 }
-                return (Classes.Units.UnitPER610Channel[])this.Channels;
+                return (UnitPER610Channel[])this.Channels;
             }
 
             set
