@@ -1240,10 +1240,16 @@ namespace PEX2
             // which is a separate check.
             if(this.nodeRightClicked != null && this.unitClipboard != null
                 && this.nodeRightClicked.Tag.GetType() == this.unitClipboard.GetType())
+            try
             {
                 ((UnitAbstract) this.nodeRightClicked.Tag).copyTo(this.unitClipboard);
                 this.selectTabAndNode(this.nodeRightClicked.Tag);
                 this.statusBar.addStatusMessage(string.Format(Default.UnitPastedOverwrite2, ((UnitAbstract) this.nodeRightClicked.Tag).Id, this.unitClipboard.Id), statusMessageType.Success);
+            }
+            catch(Exception ex)
+            {
+                this.statusBar.addStatusMessage(Exceptions.Error, ex.Message + Environment.NewLine + ex.StackTrace, Classes.statusMessageType.Error);
+                ExceptionHandler.handleThis(ex);
             }
         }
 

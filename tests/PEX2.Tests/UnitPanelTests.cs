@@ -311,6 +311,12 @@ namespace PEX2.Tests
                 Priv.call(main, "pasteUnitToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Same(unit("00118"), ((ControlUnitAbstract)panel).unit);
                 Assert.Equal("Hall", channel(0).Label);
+                ((UnitPED)unit("00117")).ChannelsDimmer[0].channelFunction = DimmerChannelFunction.ThreeButton; // the clipboard holds 00117 itself; no PED202 firmware has this function
+                using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+                {
+                    Priv.call(main, "pasteUnitToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Assert.Equal(Exceptions.Error, dialogs.LastText);
+                }
 
                 rightClick(archived.projectUnits.First(u => u.Id == "00077"));
                 Priv.call(main, "copyUnitToolStripMenuItem_Click", null, EventArgs.Empty);
