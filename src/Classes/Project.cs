@@ -600,9 +600,10 @@ namespace PEX2.Classes
                 {
                     bus.ShowDialog();
                     // On OK the user's filtered selection replaces the unit list. Otherwise (Cancel)
-                    // every pair takes the default direction and every other unit is merged in.
+                    // every pair takes the default direction (Cancel's own result, so a pair is
+                    // written to the bus once) and every other unit is merged in.
                     if (bus.DialogResult == DialogResult.OK) this.projectUnits = bus.resultSet;//v tomto momente sa synchronizuje lebo je to prefiltrovane v BusSynchronize
-                    else this.projectUnits = bus.getAllUnits(true); //synchronize all and add all new units
+                    else this.projectUnits = bus.resultSet ?? bus.getAllUnits(true); //synchronize all and add all new units
                 }
             }
             else

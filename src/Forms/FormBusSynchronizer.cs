@@ -129,11 +129,13 @@ namespace PEX2.Forms
             {
                 synchronizationDirection dir;
                 // Without a grid, or on cancel, every pair takes the default direction. The
-                // message then reports that default instead of a per-row choice.
+                // message then reports that default instead of a per-row choice. A default of
+                // OverwriteUnitsOnBus writes the project unit here, as Execute writes a ticked row.
                 if (cancel || this.gridUnits == null || this.gridUnits.Rows == null || this.gridUnits.Rows.Count < i)
                 {
                     dir = settings.synchronizationDirectionDefault;
                     fullySynchronized = false;
+                    if (dir == synchronizationDirection.OverwriteUnitsOnBus) connectedUnitsSync[i].Protocol.writeUnit(projectUnitsSync[i]);
                 }
                 else if ((bool)this.gridUnits.Rows[i].Cells["gridColOverwriteFromBus"].Value) dir = synchronizationDirection.OverwriteFromBus;
                 else if ((bool)this.gridUnits.Rows[i].Cells["gridColKeepProject"].Value) dir = synchronizationDirection.keepProjectData;

@@ -92,23 +92,30 @@ namespace PEX2.Tests
         }
 
         [Fact]
-        public void CancelTakesTheDefaultDirection()
+        public void CancelTakesTheDefaultDirectionAndWritesTheBusOnce()
         {
-            settings.useSynchronization = true;
-            settings.synchronizationDirectionDefault = synchronizationDirection.keepProjectData;
-            UnitPED onBus = ped("00001", true), inProject = ped("00001", false);
-            Project project = new Project(true, new StatusBarLine());
-            project.projectUnits.Add(inProject);
-            using (new Dialogs(DialogResult.Cancel, form =>
+            using (StandIn bus = new StandIn("00117 PED202 2.0"))
             {
-                click(form, 0, "gridColOverwriteFromBus");
-                Priv.get<Button>(form, "btnCancel").PerformClick();
-            }))
-            {
-                project.updateConnected(new List<UnitAbstract> { onBus });
+                settings.useSynchronization = true;
+                settings.synchronizationDirectionDefault = synchronizationDirection.OverwriteUnitsOnBus;
+                UnitPED inProject = ped("00117", false);
+                inProject.ChannelsDimmer[0].Name = "Stage";
+                Project project = new Project(true, bus.StatusBar);
+                project.projectUnits.Add(inProject);
+                bus.Protocol.readAllUnits();
+                using (new Dialogs(DialogResult.Cancel, form =>
+                {
+                    click(form, 0, "gridColOverwriteFromBus");
+                    Priv.get<Button>(form, "btnCancel").PerformClick();
+                }))
+                {
+                    project.updateConnected(bus.Protocol.connectedUnits);
+                }
+                Assert.Equal(new UnitAbstract[] { inProject }, project.projectUnits);
+                Assert.Equal(synchronizationDirection.OverwriteUnitsOnBus, inProject.syncDirection);
+                Assert.Equal("Stage", bus.Server.unit("00117").Channels[0].Name);
+                Assert.Single(bus.Monitor, m => m.LogEntryType == CommandType.sent && m.Value.EndsWith(";Stage"));
             }
-            Assert.Equal(new UnitAbstract[] { inProject }, project.projectUnits);
-            Assert.Equal(synchronizationDirection.keepProjectData, inProject.syncDirection);
         }
 
         [Fact]
@@ -194,19 +201,24 @@ namespace PEX2.Tests
         [InlineData(synchronizationDirection.OverwriteUnitsOnBus)]
         public void PairsByIdAndLeavesTheOthersAfterThePairs(synchronizationDirection direction)
         {
-            settings.synchronizationDirectionDefault = direction;
-            UnitPED busPaired = ped("00001", true), busOnly = ped("00002", true), busTwin = ped("00001", true);
-            UnitPED projectPaired = ped("00001", true, "Hall"), projectOnly = ped("00003", true);
-            busPaired.Protocol = new ProtocolPexOverIP(new StatusBarLine());
+            using (StandIn bus = new StandIn())
+            {
+                settings.synchronizationDirectionDefault = direction;
+                UnitPED busPaired = ped("00117", true), busOnly = ped("00002", true), busTwin = ped("00117", true);
+                UnitPED projectPaired = ped("00117", true, "Hall"), projectOnly = ped("00003", true);
+                projectPaired.ChannelsDimmer[0].Name = "Stage";
+                busPaired.Protocol = bus.Protocol;
 
-            List<UnitAbstract> all = new FormBusSynchronizer(new List<UnitAbstract> { busPaired, busOnly, busTwin }, new List<UnitAbstract> { projectOnly, projectPaired }, false).getAllUnits();
+                List<UnitAbstract> all = new FormBusSynchronizer(new List<UnitAbstract> { busPaired, busOnly, busTwin }, new List<UnitAbstract> { projectOnly, projectPaired }, false).getAllUnits();
 
-            UnitAbstract chosen = direction == synchronizationDirection.OverwriteFromBus ? busPaired : projectPaired;
-            Assert.Equal(new UnitAbstract[] { chosen, busOnly, busTwin, projectOnly }, all);
-            Assert.Equal(direction, chosen.syncDirection);
-            Assert.True(chosen.Connected && busOnly.Connected && !projectOnly.Connected);
-            Assert.Equal("Hall", chosen.Label);
-            Assert.Same(busPaired.Protocol, chosen.Protocol);
+                UnitAbstract chosen = direction == synchronizationDirection.OverwriteFromBus ? busPaired : projectPaired;
+                Assert.Equal(new UnitAbstract[] { chosen, busOnly, busTwin, projectOnly }, all);
+                Assert.Equal(direction, chosen.syncDirection);
+                Assert.True(chosen.Connected && busOnly.Connected && !projectOnly.Connected);
+                Assert.Equal("Hall", chosen.Label);
+                Assert.Same(busPaired.Protocol, chosen.Protocol);
+                Assert.Equal(direction == synchronizationDirection.OverwriteUnitsOnBus ? "Stage" : "", bus.Server.unit("00117").Channels[0].Name);
+            }
         }
 
         [Theory]
