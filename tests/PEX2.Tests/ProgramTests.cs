@@ -25,6 +25,20 @@ namespace PEX2.Tests
             return path;
         }
 
+        /// <summary>
+        /// Starts the window, opens old.zar (both units), saves it as the named .pex project and
+        /// opens that; returns the .pex path.
+        /// </summary>
+        private string startWithZarSavedAsPex(string name)
+        {
+            start();
+            string pex = Path.Combine(dir, name);
+            main.openProject(file("old.zar", ped202, per610));
+            using (StreamWriter writer = File.CreateText(pex)) Project.getXmlSerializer().Serialize(writer, project);
+            main.openProject(pex);
+            return pex;
+        }
+
         private TreeNode unitNode(UnitAbstract unit)
         {
             return tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(folder => folder.Nodes.Cast<TreeNode>()).First(n => n.Tag == unit);
@@ -94,11 +108,7 @@ namespace PEX2.Tests
 
         private void saveOpenAndStartNew()
         {
-            start();
-            string pex = Path.Combine(dir, "p.pex");
-            main.openProject(file("old.zar", ped202, per610));
-            using (StreamWriter writer = File.CreateText(pex)) Project.getXmlSerializer().Serialize(writer, project);
-            main.openProject(pex);
+            string pex = startWithZarSavedAsPex("p.pex");
             project.projectUnits.First(u => u.Id == "00117").Label = "Renamed";
             ((UnitPER610)project.projectUnits.First(u => u.Id == "00042")).ChannelsPer610[0].time = TimeSpan.FromSeconds(90.5);
             Priv.call(main, "menuItemFileSaveProject_Click", null, EventArgs.Empty);
@@ -121,11 +131,7 @@ namespace PEX2.Tests
         [Fact]
         public void AProjectStaysOpenWithItsUnitsWhenItCannotBeClosed()
         {
-            start();
-            string pex = Path.Combine(dir, "kept.pex");
-            main.openProject(file("old.zar", ped202, per610));
-            using (StreamWriter writer = File.CreateText(pex)) Project.getXmlSerializer().Serialize(writer, project);
-            main.openProject(pex);
+            string pex = startWithZarSavedAsPex("kept.pex");
             Project kept = project;
 
             // A unit panel whose edit the user does not leave.
